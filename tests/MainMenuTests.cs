@@ -11,7 +11,7 @@ namespace Tests
         [InlineData("Play", 1)]
         [InlineData("Gallery", 2)]
         [InlineData("Options", 4)]
-        [InlineData("Files", 5)]
+                [InlineData("Files", 5)]
         public void SceneButtonsLoadTheirScene(string button, int scene)
         {
             using var console = new Console();
