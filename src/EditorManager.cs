@@ -120,6 +120,7 @@ public class EditorManager : MonoBehaviour
 
     private void ResetQuestions()
     {
+        SaveDataManager.Instance.InitSaveData();
     }
 
     /// <summary>
@@ -187,7 +188,7 @@ public class EditorManager : MonoBehaviour
             _wrongAnswer1.text = SaveDataManager.Instance.saveData.questions[_selectedQuestion].wrongAnswer1;
             _wrongAnswer2.text = SaveDataManager.Instance.saveData.questions[_selectedQuestion].wrongAnswer2;
 
-            if (SaveDataManager.Instance.saveData.questions[_selectedQuestion].questionURL != null)
+            if (!string.IsNullOrEmpty(SaveDataManager.Instance.saveData.questions[_selectedQuestion].questionURL))
             {
                 _questionURL.text = SaveDataManager.Instance.saveData.questions[_selectedQuestion].questionURL;
                 _videoPlayer.url = System.IO.Path.GetFullPath(System.IO.Path.Combine(videosPath, SaveDataManager.Instance.saveData.questions[_selectedQuestion].questionURL));

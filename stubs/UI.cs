@@ -177,8 +177,27 @@ namespace UnityEngine.UI
     {
         public class SubmitEvent : UnityEvent<string> { }
 
-        public string text = string.Empty;
+        private string _text = string.Empty;
+
+        /// <summary>
+        /// Shows the field's text.
+        /// </summary>
+        public Text textComponent;
+
         public SubmitEvent onEndEdit = new SubmitEvent();
+
+        public string text
+        {
+            get { return _text; }
+            set
+            {
+                _text = value ?? string.Empty;
+                if (textComponent != null)
+                {
+                    textComponent.text = _text;
+                }
+            }
+        }
 
         /// <summary>
         /// A click puts the field into edit mode: it becomes the selected object.
