@@ -58,9 +58,12 @@ namespace UnityEngine.Video
             isPlaying = false;
         }
 
+        /// <summary>
+        /// Ends the video once its second has run, this frame counted in.
+        /// </summary>
         internal override void Tick()
         {
-            if (isPlaying && Time.time >= _endTime)
+            if (isPlaying && Time.time + Time.deltaTime >= _endTime - Time.deltaTime / 2)
             {
                 isPlaying = false;
                 loopPointReached?.Invoke(this);

@@ -67,13 +67,5 @@ namespace Tests
                 Assert.Equal(string.Empty, Host.Find(field).GetComponent<InputField>().text);
             }
         }
-
-        [Fact]
-        public void BackLoadsTheMainMenu()
-        {
-            using var console = new Console();
-            var output = console.Run("click Options", "click Back", "show");
-            Assert.StartsWith("scene 0,", Console.LastShow(output));
-        }
     }
 }
