@@ -26,8 +26,6 @@ namespace UnityEngine
     {
         private Material _material;
 
-        public bool enabled = true;
-
         public Material material
         {
             get { return _material ??= new Material(); }
