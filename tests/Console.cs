@@ -55,11 +55,11 @@ namespace Tests
         }
 
         /// <summary>
-        /// True when the last show is of scene INDEX, or the scene table was asked for it.
+        /// True when the last show is of scene INDEX.
         /// </summary>
         public static bool Loaded(string output, int index)
         {
-            return LastShow(output).StartsWith("scene " + index + ",") || output.Contains("Scene " + index + " is not built yet");
+            return LastShow(output).StartsWith("scene " + index + ",");
         }
 
         public static string[] Lines(string output)
