@@ -73,9 +73,9 @@ namespace Example
             swap.boughtImage = ImageOf("Bought", item, "bought");
             Set(powerups, "shopItemPrefab", Engine.MakePrefab(item));
             var detail = Ui("ShopItemDetail", null);
-            var details2 = detail.AddComponent<PowerUpDetails>();
-            details2.pName = TextOf("pName", detail, string.Empty);
-            details2.pDescription = TextOf("pDescription", detail, string.Empty);
+            var itemDetails = detail.AddComponent<PowerUpDetails>();
+            itemDetails.pName = TextOf("pName", detail, string.Empty);
+            itemDetails.pDescription = TextOf("pDescription", detail, string.Empty);
             Set(powerups, "shopItemDetailPrefab", Engine.MakePrefab(detail));
 
             Set(game, "_player1RoomPrefab", Engine.MakePrefab(Room(1, Player1Layer)));

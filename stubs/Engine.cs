@@ -27,7 +27,7 @@ namespace UnityEngine
         private static readonly Dictionary<(Type, string), MethodInfo> Methods = new Dictionary<(Type, string), MethodInfo>();
 
         /// <summary>
-        /// Where print, Debug and the file dialogs write.
+        /// Where print and the file dialogs write.
         /// </summary>
         public static TextWriter Out = Console.Out;
 

@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using UnityEngine.Events;
 
 namespace UnityEngine
 {
@@ -347,7 +346,6 @@ namespace UnityEngine
         internal IEnumerator Routine;
         internal int ResumeFrame;
         internal float ResumeTime;
-        internal WWW Loader;
     }
 
     /// <summary>
