@@ -87,6 +87,7 @@ namespace Example
 
             var statistics = Ui("_statisticsObject", canvas);
             Set(game, "_statisticsObject", statistics);
+            ButtonOf("Back", statistics, game.GoToMainMenu, "Voltar");
             for (var p = 1; p <= 2; p++)
             {
                 Set(game, "_statisticsContentObjectP" + p, Ui("_statisticsContentObjectP" + p, statistics));

@@ -142,6 +142,7 @@ namespace Tests
             Assert.Contains("P1Correct: " + (answer ? 1 : 0), Console.Lines(show));
             Assert.Contains("P2Wrong: 0", Console.Lines(show));
             Assert.Equal(answer, show.Contains("StatisticRow(Clone): statistic_correct"));
+            Assert.True(Console.Loaded(console.Type("click Back", "show"), 0));
         }
 
         [Fact]
