@@ -158,7 +158,7 @@ namespace Example
 
         /// <summary>
         /// Prints the screen: the scene, the Screen's size and mode, then what the active objects
-        /// show.
+        /// show, and the event system's selected object.
         /// </summary>
         public void Show()
         {
@@ -169,20 +169,35 @@ namespace Example
                 {
                     var shown = component switch
                     {
-                        Text text when text.enabled => text.text,
+                        Text text when text.enabled => text.color.Equals(Color.white) ? text.text : text.text + " " + text.color,
                         Image image when image.enabled => image.sprite == null ? "(no sprite)" : image.sprite.name,
-                        RawImage raw when raw.enabled => "(raw image)",
+                        RawImage raw when raw.enabled => "(raw image) anchor " + raw.GetComponent<RectTransform>().anchorMin,
                         Toggle toggle => toggle.isOn ? "on" : "off",
                         Rigidbody2D body => ((Vector2)body.transform.position).ToString(),
                         VideoPlayer video when video.isPlaying => "playing " + (video.clip != null ? video.clip.name : video.url),
+                        SpriteRenderer renderer => ((Vector2)renderer.transform.position) + " " + (renderer.sprite == null ? "(no sprite)" : renderer.sprite.name) + (renderer.material.color.a < 1 ? " dimmed" : string.Empty),
+                        Camera camera => camera.transform.position.ToString(),
                         _ => null,
                     };
                     if (shown != null)
                     {
-                        _output.WriteLine(go.name + ": " + shown);
+                        _output.WriteLine((component is SpriteRenderer ? PathOf(go.transform) : go.name) + ": " + shown);
                     }
                 }
             }
+            var events = EventSystem.current;
+            if (events != null && events.currentSelectedGameObject != null)
+            {
+                _output.WriteLine("selected: " + events.currentSelectedGameObject.name);
+            }
+        }
+
+        /// <summary>
+        /// The object's path from its top object, e.g. Room1(Clone)/Top.
+        /// </summary>
+        private static string PathOf(Transform transform)
+        {
+            return transform.parent == null ? transform.name : PathOf(transform.parent) + "/" + transform.name;
         }
     }
 }
