@@ -406,9 +406,9 @@ public class EditorManager : MonoBehaviour
 
     public void RequestVideo()
     {
-        // The length test skips placeholder or very short text; the path itself is read from save
-        // data, not from the label.
-        if (_questionURL.text != null && _questionURL.text.Length > 7)
+        // The length test skips a question with no video or a very short name; the label may show
+        // the placeholder, so the name is read from save data.
+        if (SaveDataManager.Instance.saveData.questions[_selectedQuestion].questionURL != null && SaveDataManager.Instance.saveData.questions[_selectedQuestion].questionURL.Length > 7)
         {
             _videoPlayer.url = System.IO.Path.GetFullPath(System.IO.Path.Combine(videosPath, SaveDataManager.Instance.saveData.questions[_selectedQuestion].questionURL));
             videoTextureAnimator.SetBool("Playing", true);

@@ -104,10 +104,11 @@ namespace Tests
             using var console = new Console();
             Directory.CreateDirectory(Path.Combine(console.Folder, "Videos"));
             File.WriteAllText(Path.Combine(console.Folder, "Videos", "question.mp4"), "a");
-            var output = console.Run(OneQuestion("click Browse", "click question.mp4", "click Play", "wait 0.6", "show", "wait 1", "show"));
+            var output = console.Run(OneQuestion("click Play", "wait 0.6", "show", "click Browse", "click question.mp4", "click Play", "wait 0.6", "show", "wait 1", "show"));
             var shows = output.Split("scene ");
-            Assert.Contains("EditorManager: playing " + Path.Combine(console.Folder, "Videos", "question.mp4"), Console.Lines(shows[1]));
-            Assert.DoesNotContain("playing", shows[2]);
+            Assert.DoesNotContain("playing", shows[1]);
+            Assert.Contains("EditorManager: playing " + Path.Combine(console.Folder, "Videos", "question.mp4"), Console.Lines(shows[2]));
+            Assert.DoesNotContain("playing", shows[3]);
             Assert.False(Example.Host.Find("videoTexture").GetComponent<UnityEngine.Animator>().GetBool("Playing"));
         }
 
