@@ -269,21 +269,21 @@ public class GameManager : MonoBehaviour
 
     private void CheckForLobbyWait()
     {
-        // Both players must stand on the portal. The charge starts only once, and _portalCharging
-        // is cleared as soon as either player steps off, so the coroutine then ends without
-        // starting gameplay.
+        // Both players must stand on the portal. The charge starts only once, and it is stopped
+        // and _portalCharging cleared as soon as either player steps off, so a new charge takes
+        // the full two seconds.
         if (_player1.onPortal && _player2.onPortal)
         {
             if (!_portalCharging)
             {
-                StartCoroutine(PortalCharge());
+                StartCoroutine("PortalCharge");
                 _portalCharging = true;
             }
         }
         else
         {
             _portalCharging = false;
-            StopCoroutine(PortalCharge());
+            StopCoroutine("PortalCharge");
         }
     }
 

@@ -344,6 +344,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour Owner;
         internal IEnumerator Routine;
+        internal string MethodName;
         internal int ResumeFrame;
         internal float ResumeTime;
     }
@@ -367,12 +368,17 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName)
         {
             var method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            return StartCoroutine((IEnumerator)method.Invoke(this, null));
+            var coroutine = StartCoroutine((IEnumerator)method.Invoke(this, null));
+            coroutine.MethodName = methodName;
+            return coroutine;
         }
 
-        public void StopCoroutine(IEnumerator routine)
+        /// <summary>
+        /// Stops this behaviour's coroutines that were started by the method name.
+        /// </summary>
+        public void StopCoroutine(string methodName)
         {
-            Engine.Routines.RemoveAll(c => c.Routine == routine);
+            Engine.Routines.RemoveAll(c => c.Owner == this && c.MethodName == methodName);
         }
 
         public static void print(object message)
