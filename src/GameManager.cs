@@ -540,6 +540,7 @@ public class GameManager : MonoBehaviour
                     DarkenRoom(room.transform);                
 
                     _player2.transform.position = _player2CurrentRoom.transform.position;
+                    _player2.StopMovement();
                     _player2CurrentRoom.ShowAnswers();
                     _player2CurrentRoom.DestroyDoor(lastDoor);
                 }
