@@ -64,9 +64,9 @@ public class SaveDataManager : MonoBehaviour
     {
         BinaryFormatter bf = new BinaryFormatter();
         bf.Binder = new SaveDataBinder();
-        // The stream is not closed if Deserialize throws, for example on an unlisted type or a
+        // The stream is closed even if Deserialize throws, for example on an unlisted type or a
         // corrupt file.
-        FileStream file = File.Open(_saveDataPath, FileMode.Open);
+        using FileStream file = File.Open(_saveDataPath, FileMode.Open);
         _saveData = (SaveData)bf.Deserialize(file);
         file.Close();
     }
