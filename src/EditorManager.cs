@@ -351,9 +351,9 @@ public class EditorManager : MonoBehaviour
     {
         System.IO.DirectoryInfo dirInfo = new System.IO.DirectoryInfo(videosPath);
 
-        // Lists every file in the folder, with no filter on type; row order matches filesInfo,
-        // which ProcessVideoSelection indexes.
-        filesInfo = dirInfo.GetFiles();
+        // Lists every file in the folder, with no filter on type (none when the folder is missing);
+        // row order matches filesInfo, which ProcessVideoSelection indexes.
+        filesInfo = dirInfo.Exists ? dirInfo.GetFiles() : new System.IO.FileInfo[0];
 
         foreach(var file in filesInfo)
         {
