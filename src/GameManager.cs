@@ -656,7 +656,7 @@ public class GameManager : MonoBehaviour
         {
             StatisticQuestion newQuestionComponent = Instantiate(_statisticsQuestionPrefab, _statisticsContentObjectP1.transform).GetComponent<StatisticQuestion>();
 
-            if (_p1CorrectAnswers[i] == true)
+            if (_p1CorrectAnswers[i])
             {
                 newQuestionComponent.CorrectQuestion(_p1AnsweredQuestions[i].question, _p1AnsweredQuestions[i].correctAnswer, _p1AnsweredQuestions[i].wrongAnswer1, _p1AnsweredQuestions[i].wrongAnswer2);
                 totalCorrectAnswers++;
@@ -675,7 +675,7 @@ public class GameManager : MonoBehaviour
         {
             StatisticQuestion newQuestionComponent = Instantiate(_statisticsQuestionPrefab, _statisticsContentObjectP2.transform).GetComponent<StatisticQuestion>();
 
-            if (_p2CorrectAnswers[i] == true)
+            if (_p2CorrectAnswers[i])
             {
                 newQuestionComponent.CorrectQuestion(_p2AnsweredQuestions[i].question, _p2AnsweredQuestions[i].correctAnswer, _p2AnsweredQuestions[i].wrongAnswer1, _p2AnsweredQuestions[i].wrongAnswer2);
                 totalCorrectAnswers++;
@@ -1023,7 +1023,7 @@ public class GameManager : MonoBehaviour
             }
             else // If not, we stop the animation of the screen
             {
-                if (_player1VideoTextureAnimator.GetBool("Playing") == true)
+                if (_player1VideoTextureAnimator.GetBool("Playing"))
                     _player1VideoTextureAnimator.SetBool("Playing", false);
             }
         }
@@ -1036,7 +1036,7 @@ public class GameManager : MonoBehaviour
             }
             else
             {
-                if (_player2VideoTextureAnimator.GetBool("Playing") == true)
+                if (_player2VideoTextureAnimator.GetBool("Playing"))
                     _player2VideoTextureAnimator.SetBool("Playing", false);
             }
         }

@@ -127,7 +127,7 @@ public class OptionsManager : MonoBehaviour
     /// </summary>
     private void OnFullScreenChange()
     {
-        Screen.fullScreen = (fullscreenToggle.isOn) ? true : false;
+        Screen.fullScreen = fullscreenToggle.isOn;
     }
 
     #endregion

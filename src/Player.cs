@@ -715,7 +715,7 @@ public class Player : MonoBehaviour {
     {
         // The door's parent object must be named Top, Right, Bottom or Left; any other name leaves
         // _lastDoor and _lastRoomGO unchanged.
-        switch (door.transform.parent.gameObject.name.ToString())
+        switch (door.transform.parent.gameObject.name)
         {
             case "Top":
                 _lastDoor = GameManager.DIRECTION.TOP;
@@ -890,7 +890,7 @@ public class Player : MonoBehaviour {
     public void InvertControls()
     {
         // Each call toggles the state, so two calls bring back normal controls.
-        _invertedControls = (_invertedControls == false) ? true : false;
+        _invertedControls = !_invertedControls;
     }
     #endregion
 }

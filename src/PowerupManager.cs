@@ -53,8 +53,6 @@ public class PowerupManager : MonoBehaviour
                 pp.Add(allPowerups[i]);
             }
         }
-        orderedPowerups = new Powerup[pp.Count];
-        // The array from ToArray replaces the one allocated above, so both have the same length.
         orderedPowerups = pp.ToArray();
         player1ShopPowerups = new PowerUpSpriteSwap[orderedPowerups.Length];
         player2ShopPowerups = new PowerUpSpriteSwap[orderedPowerups.Length];

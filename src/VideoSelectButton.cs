@@ -16,6 +16,6 @@ public class VideoSelectButton : MonoBehaviour
     {
         // Index 0 is this button's own Transform and index 1 its parent, so the parent's sibling
         // index picks the video. The button needs a parent, or indexing fails.
-        EditorManager.Instance.ProcessVideoSelection(GetComponentsInParent<Transform>()[1].transform.GetSiblingIndex());
+        EditorManager.Instance.ProcessVideoSelection(GetComponentsInParent<Transform>()[1].GetSiblingIndex());
     }
 }
