@@ -412,7 +412,7 @@ public class GameManager : MonoBehaviour
                     player1VideoGO.GetComponent<RectTransform>().anchorMax = new Vector2(0.5f, 0.5f);
                     player1VideoGO.GetComponent<RectTransform>().anchorMin = new Vector2(0.5f, 0.5f);
                     player1VideoGO.GetComponent<RectTransform>().localScale = new Vector3(0.055f, 0.055f, 0.055f);
-                    player1VideoGO.GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
+                    player1VideoGO.GetComponent<RectTransform>().localPosition = Vector3.zero;
 
                     _player1CurrentRoom.CloseAllDoors();
                     _player1CurrentRoom.DestroyDoorInverted(lastDoor);
@@ -515,7 +515,7 @@ public class GameManager : MonoBehaviour
                     player2VideoGO.GetComponent<RectTransform>().anchorMax = new Vector2(0.5f, 0.5f);
                     player2VideoGO.GetComponent<RectTransform>().anchorMin = new Vector2(0.5f, 0.5f);
                     player2VideoGO.GetComponent<RectTransform>().localScale = new Vector3(0.055f, 0.055f, 0.055f);
-                    player2VideoGO.GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
+                    player2VideoGO.GetComponent<RectTransform>().localPosition = Vector3.zero;
                     
                     RequestVideo(false);
                 }
@@ -794,14 +794,14 @@ public class GameManager : MonoBehaviour
         player1VideoGO.GetComponent<RectTransform>().anchorMax = new Vector2(0.5f, 0.5f);
         player1VideoGO.GetComponent<RectTransform>().anchorMin = new Vector2(0.5f, 0.5f);
         player1VideoGO.GetComponent<RectTransform>().localScale = new Vector3(0.055f, 0.055f, 0.055f);
-        player1VideoGO.GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
+        player1VideoGO.GetComponent<RectTransform>().localPosition = Vector3.zero;
 
         SetCurrentRoom(p2Room.GetComponent<RoomManager>(), DIRECTION.LEFT, false);
         player2VideoGO.transform.SetParent(_player2CurrentRoom.GetComponentInChildren<Canvas>().transform);
         player2VideoGO.GetComponent<RectTransform>().anchorMax = new Vector2(0.5f, 0.5f);
         player2VideoGO.GetComponent<RectTransform>().anchorMin = new Vector2(0.5f, 0.5f);
         player2VideoGO.GetComponent<RectTransform>().localScale = new Vector3(0.055f, 0.055f, 0.055f);
-        player2VideoGO.GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
+        player2VideoGO.GetComponent<RectTransform>().localPosition = Vector3.zero;
 
         RequestVideo(true);
         RequestVideo(false);

@@ -9,8 +9,7 @@ public class StatisticResults : MonoBehaviour
 
     public void SetValues(int correct, int wrong)
     {
-        // Concatenating with the empty string converts the count to text.
-        correctNumber.text = string.Empty + correct;
-        wrongNumber.text = string.Empty + wrong;
+        correctNumber.text = correct.ToString();
+        wrongNumber.text = wrong.ToString();
     }
 }

@@ -36,7 +36,7 @@ public class VideoTexturePosition : MonoBehaviour
         // Viewport axes are swapped into the anchor. A room at viewport (0.25, 0.8) gives an
         // anchor of (0.8, 0.75). Clamping keeps the anchor inside the parent.
         _myRect.anchorMax = _myRect.anchorMin = new Vector2(y, 1 - x);
-        _myRect.anchoredPosition = new Vector2(0, 0);
+        _myRect.anchoredPosition = Vector2.zero;
         Vector3 v = _myRect.position;
         v.z = 0;
         _myRect.position = v;
