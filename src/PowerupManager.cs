@@ -37,12 +37,12 @@ public class PowerupManager : MonoBehaviour
     [HideInInspector]
     public PowerUpSpriteSwap[] player2ShopPowerups;
 
-    private List<Powerup> pp;
+    private List<Powerup> _activePowerups;
 
     void Awake()
     {
         Instance = this;
-        pp = new List<Powerup>();
+        _activePowerups = new List<Powerup>();
 
         // Only power-ups with pActive set reach the shops; inactive ones stay in allPowerups, so
         // sprite and duration lookups still find them.
@@ -50,10 +50,10 @@ public class PowerupManager : MonoBehaviour
         {
             if (allPowerups[i].pActive)
             {
-                pp.Add(allPowerups[i]);
+                _activePowerups.Add(allPowerups[i]);
             }
         }
-        orderedPowerups = pp.ToArray();
+        orderedPowerups = _activePowerups.ToArray();
         player1ShopPowerups = new PowerUpSpriteSwap[orderedPowerups.Length];
         player2ShopPowerups = new PowerUpSpriteSwap[orderedPowerups.Length];
 
